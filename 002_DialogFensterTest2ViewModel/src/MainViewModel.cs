@@ -83,7 +83,7 @@ namespace DialogFensterTest2.ViewModel
                 MeineWellenForm.SyncPlayback(_stream); // Es wird mit dem Stream synchronisiert
 
 
-                WellenForm = new Bitmap(MeineWellenForm.CreateBitmap(Breite, Hoehe, -1, -1, true));
+                WellenForm = new Bitmap(MeineWellenForm.CreateBitmap(Breite * Zoom, Hoehe, -1, -1, true));
                 WaveFormSource = BitmapToImageSource(WellenForm);
                 MeinTimer.Start();
 
@@ -115,7 +115,7 @@ namespace DialogFensterTest2.ViewModel
 
             if (WellenForm != null) // Nur, wenn diese Waveform auch da ist
             {
-                WellenForm = new Bitmap(MeineWellenForm.CreateBitmap(Breite, Hoehe, -1, -1, true));
+                WellenForm = new Bitmap(MeineWellenForm.CreateBitmap(Breite * Zoom, Hoehe, -1, -1, true));
                 WaveFormSource = BitmapToImageSource(WellenForm);
             }
 

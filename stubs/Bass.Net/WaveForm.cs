@@ -45,7 +45,7 @@ namespace Un4seen.Bass.Misc
         public Color ColorBackground { get; set; } = Color.White;
         public Color ColorLeft { get; set; } = Color.Green;
         public Color ColorLeftEnvelope { get; set; } = Color.Gray;
-        public Color ColorMiddleLeft { get; set; } = Color.Black;
+        public Color ColorMiddleLeft { get; set; } = Color.Gray;
         public Color ColorBeat { get; set; } = Color.Red;
         public bool DrawCenterLine { get; set; } = true;
         public bool DrawEnvelope { get; set; }
