@@ -44,11 +44,8 @@ namespace Un4seen.Bass
                 using (var mp3 = new MpegFile(file))
                 {
                     var stream = new Stream { Length = mp3.Length, BytesPerSecond = mp3.SampleRate * mp3.Channels * sizeof(float) };
-                    lock (Streams)
-                    {
-                        Streams.Add(Streams.Count + 1, stream);
-                        return Streams.Count;
-                    }
+                    Streams.Add(Streams.Count + 1, stream);
+                    return Streams.Count;
                 }
             }
             catch (Exception)
@@ -85,12 +82,9 @@ namespace Un4seen.Bass
 
         private static Stream Find(int handle)
         {
-            lock (Streams)
-            {
-                Stream stream;
-                Streams.TryGetValue(handle, out stream);
-                return stream;
-            }
+            Stream stream;
+            Streams.TryGetValue(handle, out stream);
+            return stream;
         }
     }
 }

@@ -10,14 +10,12 @@ namespace Un4seen.Bass.Misc
     {
         public enum BEATDRAWTYPE
         {
-            None,
             Middle
         }
 
         [Flags]
         public enum MARKERDRAWTYPE
         {
-            None = 0,
             Line = 1,
             Name = 2,
             NamePositionAlternate = 4
@@ -25,7 +23,6 @@ namespace Un4seen.Bass.Misc
 
         public enum WAVEFORMDRAWTYPE
         {
-            Stereo,
             Mono
         }
 
@@ -44,9 +41,9 @@ namespace Un4seen.Bass.Misc
         public double FrameResolution { get; set; } = 0.02;
         public Color ColorBackground { get; set; } = Color.White;
         public Color ColorLeft { get; set; } = Color.Green;
-        public Color ColorLeftEnvelope { get; set; } = Color.Gray;
+        public Color ColorLeftEnvelope { get; set; }
         public Color ColorMiddleLeft { get; set; } = Color.Gray;
-        public Color ColorBeat { get; set; } = Color.Red;
+        public Color ColorBeat { get; set; }
         public bool DrawCenterLine { get; set; } = true;
         public bool DrawEnvelope { get; set; }
         public bool DetectBeats { get; set; }
