@@ -67,12 +67,14 @@ namespace DialogFensterTest2.ViewModel
                 // Audio initialisieren
                 Bass.BASS_Init(-1, 44100, BASSInit.BASS_DEVICE_CPSPEAKERS, IntPtr.Zero);
 
+                Bass.BASS_StreamFree(_stream); // Den vorherigen Stream beenden und freigeben
                  // Stream erstellen (kleiner Trick, um die Sonderzeichen in der FIlepath-Variable nicht escapen zu müssen)
                 _stream = Bass.BASS_StreamCreateFile(@"C:\Users\benutzer\Music\hiphop\american\Eminem\Eminem - The Marshall Mathers LP\03 Eminem ft. Dido - The Marshall Mathers LP - Stan.mp3", 0, 0, BASSFlag.BASS_SAMPLE_FLOAT | BASSFlag.BASS_STREAM_AUTOFREE);
                 Bass.BASS_ChannelPlay(_stream, false);
 
                 // Timer für die Visualisierung starten
                 MeinTimer.Interval = TimeSpan.FromMilliseconds(20);
+                MeinTimer.Tick -= UpdateVisualization; // Nicht bei jedem Öffnen einen weiteren Handler anhängen
                 MeinTimer.Tick += UpdateVisualization;
 
                 
@@ -83,7 +85,8 @@ namespace DialogFensterTest2.ViewModel
                 MeineWellenForm.SyncPlayback(_stream); // Es wird mit dem Stream synchronisiert
 
 
-                WellenForm = new Bitmap(MeineWellenForm.CreateBitmap(Breite * Zoom, Hoehe, -1, -1, true));
+                WellenForm?.Dispose();
+                WellenForm = MeineWellenForm.CreateBitmap(Breite * Zoom, Hoehe, -1, -1, true);
                 WaveFormSource = BitmapToImageSource(WellenForm);
                 MeinTimer.Start();
 
@@ -115,7 +118,8 @@ namespace DialogFensterTest2.ViewModel
 
             if (WellenForm != null) // Nur, wenn diese Waveform auch da ist
             {
-                WellenForm = new Bitmap(MeineWellenForm.CreateBitmap(Breite * Zoom, Hoehe, -1, -1, true));
+                WellenForm.Dispose();
+                WellenForm = MeineWellenForm.CreateBitmap(Breite * Zoom, Hoehe, -1, -1, true);
                 WaveFormSource = BitmapToImageSource(WellenForm);
             }
 
@@ -225,7 +229,8 @@ namespace DialogFensterTest2.ViewModel
 
             if (WellenForm != null)
             {
-                WellenForm = new Bitmap(MeineWellenForm.CreateBitmap(Breite * Zoom, Hoehe, -1, -1, HighQuality));
+                WellenForm.Dispose();
+                WellenForm = MeineWellenForm.CreateBitmap(Breite * Zoom, Hoehe, -1, -1, HighQuality);
                 WaveFormSource = BitmapToImageSource(WellenForm);
 
                 if (MeineWellenForm.IsRenderingInProgress)

@@ -123,9 +123,9 @@ namespace DialogFensterTest2.ViewModel
             { 
                 var EineID = (string)obj;
 
-                GewaehltesVerzeichnis = EineID;
+                var Verzeichnisse2 = Directory.GetDirectories(EineID);
 
-                var Verzeichnisse2 = Directory.GetDirectories(GewaehltesVerzeichnis);
+                GewaehltesVerzeichnis = EineID; // Erst, wenn sich das Verzeichnis lesen ließ
 
                 Verzeichnisse.Clear();
                 foreach (var Eintrag in Verzeichnisse2)

@@ -30,6 +30,7 @@ namespace Un4seen.Bass
         }
 
         private static readonly Dictionary<int, Stream> Streams = new Dictionary<int, Stream>();
+        private static int LastHandle;
 
         public static bool BASS_Init(int device, int freq, BASSInit flags, IntPtr win)
         {
@@ -44,14 +45,20 @@ namespace Un4seen.Bass
                 using (var mp3 = new MpegFile(file))
                 {
                     var stream = new Stream { Length = mp3.Length, BytesPerSecond = mp3.SampleRate * mp3.Channels * sizeof(float) };
-                    Streams.Add(Streams.Count + 1, stream);
-                    return Streams.Count;
+                    Streams.Add(++LastHandle, stream);
+                    return LastHandle;
                 }
             }
             catch (Exception)
             {
                 return 0;
             }
+        }
+
+        /// <summary>Stops the stream and frees its handle.</summary>
+        public static bool BASS_StreamFree(int handle)
+        {
+            return Streams.Remove(handle);
         }
 
         public static bool BASS_ChannelPlay(int handle, bool restart)

@@ -16,6 +16,7 @@ namespace DialogFensterTest2.App.Services
         public bool ShowModalDialog(string windowname, object datacontext, object owner, bool topMost, bool showInTaskbar, DialogFensterTest2.ViewModel.Services.WindowStyle WindowStil, DialogFensterTest2.ViewModel.Services.ResizeMode Resize, int Width, DialogFensterTest2.ViewModel.Services.SizeToContent AutoGroesse, DialogFensterTest2.ViewModel.Services.WindowStartupLocation StartPosition, string Titel)
         {
             DialogFensterTest2.View.DialogFenster window = new DialogFensterTest2.View.DialogFenster(windowname, datacontext, (System.Windows.SizeToContent)AutoGroesse, (System.Windows.WindowStartupLocation)StartPosition);
+            var vorherigesFenster = _AktuellesFenster; // Ein Dialog kann einen weiteren öffnen
             _AktuellesFenster = window;
 
             window.Topmost = topMost;
@@ -24,10 +25,13 @@ namespace DialogFensterTest2.App.Services
             window.ResizeMode = (System.Windows.ResizeMode)Resize;
             window.Owner = window.FindOwnerWindow(owner);
             window.SizeToContent = (System.Windows.SizeToContent)AutoGroesse;
+            window.Width = Width;
+            window.Title = Titel;
 
             return (bool)Application.Current.Dispatcher.Invoke(() =>
             {
                 var result = window.ShowDialog();
+                _AktuellesFenster = vorherigesFenster;
 
                 return result;
             });
@@ -40,7 +44,8 @@ namespace DialogFensterTest2.App.Services
             var window = Application.Current.Windows.Cast<Window>().SingleOrDefault(x => x.DataContext == vm);
             if (window == null)
             {
-                window = Application.Current.Windows.Cast<Window>().SingleOrDefault(x => x.DataContext?.GetType() == vm.GetType());
+                var gleicherTyp = Application.Current.Windows.Cast<Window>().Where(x => x.DataContext?.GetType() == vm.GetType()).ToList();
+                window = gleicherTyp.Count == 1 ? gleicherTyp[0] : null; // Mehrere: die Schleife unten schließt alle
             }
 
             if (window == null)

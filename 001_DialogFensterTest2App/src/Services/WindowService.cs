@@ -51,7 +51,8 @@ namespace DialogFensterTest2.App.Services
             var window = Application.Current.Windows.Cast<Window>().SingleOrDefault(x => x.DataContext == vm);
             if (window == null)
             {
-                window = Application.Current.Windows.Cast<Window>().SingleOrDefault(x => x.DataContext?.GetType() == vm.GetType());
+                var gleicherTyp = Application.Current.Windows.Cast<Window>().Where(x => x.DataContext?.GetType() == vm.GetType()).ToList();
+                window = gleicherTyp.Count == 1 ? gleicherTyp[0] : null; // Mehrere: die Schleife unten schließt alle
             }
 
             if (window == null)
