@@ -47,12 +47,12 @@ namespace DialogFensterTest2.ViewModel
             get
             {
                 if (_DialogOeffnen == null)
-                    _DialogOeffnen = new RelayCommand(OKDialogOeffnen_Execute, o => true);
+                    _DialogOeffnen = new RelayCommand(DialogOeffnen_Execute, o => true);
 
                 return _DialogOeffnen;
             }
         }
-        private void OKDialogOeffnen_Execute(object obj)
+        private void DialogOeffnen_Execute(object obj)
         {
             string Tag = (string)obj; // Dient dazu, festzustellen, welcher Dialog geöffnet werden soll
 
@@ -112,9 +112,9 @@ namespace DialogFensterTest2.ViewModel
             // Aktuelle Position in Pixeln
             double delta = (double)Position / pixel;
 
-            int t_delta = Convert.ToInt32(Math.Round(delta));
+            int deltaGerundet = Convert.ToInt32(Math.Round(delta));
            
-            XPosition = t_delta * -1 + Breite / 2;
+            XPosition = deltaGerundet * -1 + Breite / 2;
 
             if (WellenForm != null) // Nur, wenn diese Waveform auch da ist
             {
@@ -255,7 +255,7 @@ namespace DialogFensterTest2.ViewModel
             }
         }
 
-        private int X_1
+        private int Anfangspunkt
         {
             get
             {

@@ -121,14 +121,14 @@ namespace DialogFensterTest2.ViewModel
         {
             try
             { 
-                var EineID = (string)obj;
+                var Pfad = (string)obj;
 
-                var Verzeichnisse2 = Directory.GetDirectories(EineID);
+                var Unterverzeichnisse = Directory.GetDirectories(Pfad);
 
-                GewaehltesVerzeichnis = EineID; // Erst, wenn sich das Verzeichnis lesen ließ
+                GewaehltesVerzeichnis = Pfad; // Erst, wenn sich das Verzeichnis lesen ließ
 
                 Verzeichnisse.Clear();
-                foreach (var Eintrag in Verzeichnisse2)
+                foreach (var Eintrag in Unterverzeichnisse)
                 {
                     Verzeichnisse.Add(Eintrag);
                 }
