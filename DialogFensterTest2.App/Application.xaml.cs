@@ -13,7 +13,7 @@ namespace DialogFensterTest2.App
             Startup += Application_Startup;
         }
 
-        private void Application_Startup(object sender, System.Windows.StartupEventArgs e)
+        private void Application_Startup(object sender, StartupEventArgs e)
         {
             ServiceContainer.Instance.AddService<IWindowService>(new Services.WindowService());
             ServiceContainer.Instance.AddService<IDialogWindowService>(new Services.DialogWindowService());

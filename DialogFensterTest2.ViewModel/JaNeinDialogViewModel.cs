@@ -56,7 +56,7 @@ namespace DialogFensterTest2.ViewModel
         private void Ja_Execute(object obj)
         {
             Ergebnis = true;
-            var service = ServiceContainer.GetService<IDialogWindowService>() as IDialogWindowService;
+            var service = ServiceContainer.GetService<IDialogWindowService>();
             service.CloseDialog();
         }
 
@@ -74,7 +74,7 @@ namespace DialogFensterTest2.ViewModel
         private void Nein_Execute(object obj)
         {
             Ergebnis = false;
-            var service = ServiceContainer.GetService<IDialogWindowService>() as IDialogWindowService;
+            var service = ServiceContainer.GetService<IDialogWindowService>();
             service.CloseDialog();
         }
 

@@ -1,6 +1,5 @@
 using DialogFensterTest2.ViewModel.Instrastructure;
 using DialogFensterTest2.ViewModel.Services;
-using Microsoft.VisualBasic;
 using System;
 using System.Drawing.Imaging;
 using System.IO;
@@ -56,8 +55,8 @@ namespace DialogFensterTest2.ViewModel
         {
             string Tag = (string)obj; // Dient dazu, festzustellen, welcher Dialog geöffnet werden soll
 
-            var service = ServiceContainer.GetService<IDialogWindowService>() as IDialogWindowService;
-            var ws = ServiceContainer.GetService<IWindowService>() as IWindowService;
+            var service = ServiceContainer.GetService<IDialogWindowService>();
+            var ws = ServiceContainer.GetService<IWindowService>();
 
             if (Tag == "WaveForm")
             {
@@ -106,11 +105,11 @@ namespace DialogFensterTest2.ViewModel
 
         
             // Berechnet die Anzahl Bytes pro Pixel
-            double pixel = (double)gesLaenge / (double)Breite / Zoom;
+            double pixel = (double)gesLaenge / Breite / Zoom;
 
            
             // Aktuelle Position in Pixeln
-            double delta = (double)Position / pixel;
+            double delta = Position / pixel;
 
             int deltaGerundet = Convert.ToInt32(Math.Round(delta));
            

@@ -42,7 +42,7 @@ namespace DialogFensterTest2.ViewModel
 
         private void OK_Execute(object obj)
         {
-            var service = ServiceContainer.GetService<IDialogWindowService>() as IDialogWindowService;
+            var service = ServiceContainer.GetService<IDialogWindowService>();
             service.CloseDialog(this);
         }
     }

@@ -99,8 +99,7 @@ namespace DialogFensterTest2.ViewModel
 
                 if (!string.IsNullOrEmpty(_GewaehltesVerzeichnis))
                 {
-                  var   info = new DirectoryInfo(_GewaehltesVerzeichnis).Parent;
-                  var  parent = info.FullName;
+                  var parent = new DirectoryInfo(_GewaehltesVerzeichnis).Parent.FullName;
                     GewaehltesVerzeichnis = parent;
                     OeffneVerzeichnis_Execute(parent);
                 }
@@ -135,7 +134,7 @@ namespace DialogFensterTest2.ViewModel
             }
             catch (Exception Fehler)
             {
-                var service = ServiceContainer.GetService<IDialogWindowService>() as IDialogWindowService;
+                var service = ServiceContainer.GetService<IDialogWindowService>();
 
                 OKDialogViewModel Dialog = new OKDialogViewModel();
                 Dialog.Meldung = "Verzeichnis konnte nicht geöffnet werden. Fehlermeldung:" + Environment.NewLine + Fehler.Message;
@@ -172,7 +171,7 @@ namespace DialogFensterTest2.ViewModel
         private void OK_Execute(object obj)
         {
             Ergebnis = GewaehltesVerzeichnis;
-            var service = ServiceContainer.GetService<IDialogWindowService>() as IDialogWindowService;
+            var service = ServiceContainer.GetService<IDialogWindowService>();
             service.CloseDialog(this);
         }
     }

@@ -12,10 +12,10 @@ namespace DialogFensterTest2.App.Services
         {
         }
 
-        DialogFensterTest2.View.DialogFenster _AktuellesFenster;
+        DialogFenster _AktuellesFenster;
         public bool ShowModalDialog(string windowname, object datacontext, object owner, bool topMost, bool showInTaskbar, DialogFensterTest2.ViewModel.Services.WindowStyle WindowStil, DialogFensterTest2.ViewModel.Services.ResizeMode Resize, int Width, DialogFensterTest2.ViewModel.Services.SizeToContent AutoGroesse, DialogFensterTest2.ViewModel.Services.WindowStartupLocation StartPosition, string Titel)
         {
-            DialogFensterTest2.View.DialogFenster window = new DialogFensterTest2.View.DialogFenster(windowname, datacontext, (System.Windows.SizeToContent)AutoGroesse, (System.Windows.WindowStartupLocation)StartPosition);
+            DialogFenster window = new DialogFenster(windowname, datacontext, (System.Windows.SizeToContent)AutoGroesse, (System.Windows.WindowStartupLocation)StartPosition);
             var vorherigesFenster = _AktuellesFenster; // Ein Dialog kann einen weiteren öffnen
             _AktuellesFenster = window;
 

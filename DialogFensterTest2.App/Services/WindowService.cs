@@ -16,10 +16,10 @@ namespace DialogFensterTest2.App.Services
 
         }
 
-        DialogFensterTest2.View.DialogFenster _AktuellesFenster;
+        DialogFenster _AktuellesFenster;
         public bool OpenWindow(string windowname, object datacontext, object owner, bool topMost = false, bool showInTaskbar = true)
         {
-            DialogFensterTest2.View.DialogFenster window = new DialogFensterTest2.View.DialogFenster(windowname, datacontext, System.Windows.SizeToContent.WidthAndHeight, System.Windows.WindowStartupLocation.CenterScreen);
+            DialogFenster window = new DialogFenster(windowname, datacontext, System.Windows.SizeToContent.WidthAndHeight, System.Windows.WindowStartupLocation.CenterScreen);
 
 
 
@@ -33,7 +33,7 @@ namespace DialogFensterTest2.App.Services
             window.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
             window.Owner = window.FindOwnerWindow(owner);
 
-            window.AsSpsModalDialog = false; ;
+            window.AsSpsModalDialog = false;
 
             Application.Current.Dispatcher.Invoke(() =>
             {
